@@ -1,0 +1,36 @@
+/*
+ * Launches firework particle prefabs. Start loads four coloured prefabs, and ActivateFireWorks
+ * then repeatedly spawns a random one at a random location from the inspector-assigned list.
+ */
+using UnityEngine;
+
+public class FireWorks : MonoBehaviour {
+	
+	public Transform[] fireWorkLocations;
+	public float timeBetweenFireWorks;
+	private GameObject[] fireWorks;
+	
+	// Use this for initialization
+	void Start () {
+		fireWorks = new GameObject[4];
+		fireWorks[0] = (Resources.Load("Fireworks/CFXM_Firework_Blue") as GameObject);
+		fireWorks[1] = (Resources.Load("Fireworks/CFXM_Firework_Green") as GameObject);
+		fireWorks[2] = (Resources.Load("Fireworks/CFXM_Firework_Orange") as GameObject);
+		fireWorks[3] = (Resources.Load("Fireworks/CFXM_Firework_Red") as GameObject);
+	}
+	
+	public void ActivateFireWorks() {
+		// Starts at once and repeats every timeBetweenFireWorks seconds. No stop is called in this
+		// class.
+		InvokeRepeating("LauchFireWork", 0.0f, timeBetweenFireWorks);
+	}
+	
+	private void LauchFireWork() {
+		float randomLocation = -1;
+		float randomColor = -1;
+		// Flooring the random floats turns them into array indices for location and colour.
+		randomLocation = Mathf.Floor(Random.Range(0.0f, fireWorkLocations.Length));
+		randomColor = Mathf.Floor(Random.Range(0.0f, fireWorks.Length));
+		Instantiate(fireWorks[(int)randomColor],fireWorkLocations[(int)randomLocation].position, Quaternion.identity);
+	}
+}
