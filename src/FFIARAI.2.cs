@@ -19,7 +19,8 @@ public enum FFIARGameMode
     TwoPlayers = 2,
     ThreePlayers = 3,
     FourPlayers = 4,
-    NONE = 5
+    NONE = 5,
+    PEConnect = 6
 }
 
 public enum FFIARPlayers
@@ -31,5 +32,6 @@ public enum FFIARPlayers
     PlayerFour = 4,
     PCMainMenu1 = 5,
     PCMainMenu2 = 6,
-    NONE = 7
+    NONE = 7,
+    DRAW = 8
 }
