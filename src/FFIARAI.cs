@@ -176,8 +176,9 @@ public class FFIARAI : MonoBehaviour {
 
     /// <summary>
     /// Copies the stack entry at depth into the next one and makes it current; the copy covers a
-    /// fixed 42 cells plus the scoreArray entries, scores, winner and piece count. Each push needs
-    /// a matching PopState.
+    /// fixed 42 cells plus the scoreArray entries and scores of the one-player game's players (PC
+    /// and PlayerOne) and the menu demo's, winner and piece count. Each push needs a matching
+    /// PopState.
     /// </summary>
     public void PushState()
     {   
@@ -201,10 +202,14 @@ public class FFIARAI : MonoBehaviour {
         {			
             newstate.scoreArray[0][indexWinningPlaces] = save.scoreArray[0][indexWinningPlaces];
             newstate.scoreArray[1][indexWinningPlaces] = save.scoreArray[1][indexWinningPlaces];
+            newstate.scoreArray[5][indexWinningPlaces] = save.scoreArray[5][indexWinningPlaces];
+            newstate.scoreArray[6][indexWinningPlaces] = save.scoreArray[6][indexWinningPlaces];
         }
         
         newstate.score[0] = save.score[0];
         newstate.score[1] = save.score[1];
+        newstate.score[5] = save.score[5];
+        newstate.score[6] = save.score[6];
         newstate.winner = save.winner;
         newstate.numberOfPieces = save.numberOfPieces;
         FFIARGame.Instance.currentState = newstate;
