@@ -37,9 +37,9 @@ public class ChangeAndroidQuality : MonoBehaviour
                 this.lastInterval = timeNow;
                 setBaseTime = true;
             }
-            // This block runs on the very first Update, so counting stops after one frame; the
-            // water test fires only if over 0.1 s passed since Start, and then fps is one frame
-            // over that time, e.g. 1 / 0.12 s ≈ 8.3, below 14.
+            // Once over 0.1 s has passed since Start, fps is the rate over the frames after the
+            // 50 ms mark; below 14 the water goes off and stays off in later scenes. Counting
+            // then stops.
             if (!checkedWater)
             {
                 if (timeNow > firstInterval + 0.1f)
@@ -47,13 +47,15 @@ public class ChangeAndroidQuality : MonoBehaviour
                     if (fps < 14)
                     {
                         this.water.SetActive(false);
+                        PlayerPrefs.SetInt("HideWater", 1);
+                        PlayerPrefs.Save();
                     }
                     checkedWater = true;
+                    this.frames = 0;
+                    this.lastInterval = timeNow;
+                    setBaseTime = false;
+                    countFrames = false;
                 }
-                this.frames = 0;
-                this.lastInterval = timeNow;
-                setBaseTime = false;
-                countFrames = false;
             }
         }
     }
