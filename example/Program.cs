@@ -35,11 +35,7 @@ public static class Program
                 case "":
                     break;
                 case "wait":
-                    int frames = (int)Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) * Host.framesPerSecond);
-                    for (int frame = 0; frame < frames; frame++)
-                    {
-                        Scenes.Step();
-                    }
+                    Scenes.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
                     break;
                 case "click":
                     if (!Host.Click(argument))

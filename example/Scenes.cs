@@ -61,6 +61,18 @@ public static class Scenes
         }
     }
 
+    /// <summary>
+    /// Plays frames for that many seconds of game time.
+    /// </summary>
+    public static void Wait(float seconds)
+    {
+        int frames = (int)Math.Round(seconds * Host.framesPerSecond);
+        for (int frame = 0; frame < frames; frame++)
+        {
+            Step();
+        }
+    }
+
     static void StartGame()
     {
         Host.Add<StartMusic>(Host.Make("StartMusic", null));

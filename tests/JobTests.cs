@@ -32,20 +32,20 @@ public class JobTests : Play
     [Fact]
     public void TheMenuDemoPlaysAGameAndStartsAnotherTenSecondsAfter()
     {
-        Wait(1);
+        Scenes.Wait(1);
         Assert.True(FFIARGame.Instance.isGameInProgress);
         for (int second = 0; second < 50 && FFIARGame.Instance.isGameInProgress; second++)
         {
-            Wait(1);
+            Scenes.Wait(1);
         }
         Assert.False(FFIARGame.Instance.isGameInProgress);
         int checkers = Host.Find("Board/Checkers").transform.childCount;
         Assert.True(checkers >= 7);
         Assert.True(Lit() == 4 || FFIARGame.Instance.IsTie());
 
-        Wait(9);
+        Scenes.Wait(9);
         Assert.Equal(checkers, Host.Find("Board/Checkers").transform.childCount);
-        Wait(1.1f);
+        Scenes.Wait(1.1f);
         Assert.True(FFIARGame.Instance.isGameInProgress);
         Assert.True(Host.Find("Board/Checkers").transform.childCount < 2);
     }
@@ -55,11 +55,11 @@ public class JobTests : Play
     {
         Click("btn1PlayerExpert");
         Assert.Equal("GameMode2Player", Host.sceneName);
-        Wait(1);
+        Scenes.Wait(1);
         for (int move = 0; move < 21 && FFIARGame.Instance.isGameInProgress; move++)
         {
             Click("Board/TouchAreas/" + move % 7 + "_0");
-            Wait(2);
+            Scenes.Wait(2);
         }
 
         Assert.False(FFIARGame.Instance.isGameInProgress);
@@ -71,7 +71,7 @@ public class JobTests : Play
         Assert.False(Host.Find("btnLeftMusicBtn").renderer.enabled);
         Assert.True(Host.IsActive(Host.Find("Players/PC/RotateWinner")));
         float turned = Host.Find("Players/PC").transform.eulerAngles.z;
-        Wait(2);
+        Scenes.Wait(2);
         Assert.NotEqual(turned, Host.Find("Players/PC").transform.eulerAngles.z);
     }
 
@@ -79,7 +79,7 @@ public class JobTests : Play
     public void TwoPlayersShareOneBoardAndTheWinningCheckersSpin()
     {
         Click("btn2PlayerGame");
-        Wait(1);
+        Scenes.Wait(1);
         Drop("0_0", "1_0", "0_0", "1_0", "0_0", "1_0", "0_0");
 
         Assert.Contains("PLAYERONE WON", Printed());
@@ -90,7 +90,7 @@ public class JobTests : Play
         Transform winning = Host.Find("Board/Checkers").transform.GetChild(6);
         Assert.True(Host.IsActive(winning.Find("WinningPieceEffect").gameObject));
         float turned = winning.eulerAngles.y;
-        Wait(1);
+        Scenes.Wait(1);
         Assert.True(winning.gameObject.rigidbody.isKinematic);
         Assert.NotEqual(turned, winning.eulerAngles.y);
     }
@@ -100,12 +100,12 @@ public class JobTests : Play
     {
         Click("btn3PlayerGame");
         Assert.Equal("GameMode3Player", Host.sceneName);
-        Wait(1);
+        Scenes.Wait(1);
         Drop("0_1");
         Assert.Equal(0, Host.Find("Board/Checkers").transform.childCount);
 
         Click("btnRotateRight");
-        Wait(1);
+        Scenes.Wait(1);
         Assert.Equal(0.5f, FFIARGamePvsP.Instance.currentBoard);
         Assert.Equal(60f, Host.Find("Board").transform.eulerAngles.y);
         Drop("0_1", "0_0", "0_2");
@@ -117,12 +117,12 @@ public class JobTests : Play
     public void AWinAcrossTwoBoardsTurnsTheStandToShowIt()
     {
         Click("btn3PlayerGame");
-        Wait(1);
+        Scenes.Wait(1);
         Click("btnRotateLeft");
-        Wait(1);
+        Scenes.Wait(1);
         Drop("2_2", "0_2", "1_2", "3_2");
         Click("btnRotateRight");
-        Wait(1);
+        Scenes.Wait(1);
         Assert.Equal(0f, FFIARGamePvsP.Instance.currentBoard);
         Drop("3_0", "2_0", "0_0", "3_0", "2_0", "1_0");
 
@@ -137,7 +137,7 @@ public class JobTests : Play
         Click("btn4PlayerGame");
         Assert.Equal("GameMode4Player", Host.sceneName);
         Assert.Equal(16, Host.Find("Board/TouchAreas").transform.childCount);
-        Wait(1);
+        Scenes.Wait(1);
         Drop("0_0", "1_0", "2_0");
         Assert.Equal(FFIARPlayers.PlayerFour, FFIARGamePvsP.Instance.currentTurn);
         Drop("3_0");
@@ -160,12 +160,12 @@ public class JobTests : Play
     public void ReplayStartsTheSameGameAfresh()
     {
         Click("btn2PlayerGame");
-        Wait(1);
+        Scenes.Wait(1);
         Drop("0_0", "1_0", "0_0", "1_0", "0_0", "1_0", "0_0");
         Click("btnBottomReplayBtn");
 
         Assert.Equal("GameMode2Player", Host.sceneName);
-        Wait(1);
+        Scenes.Wait(1);
         Assert.Equal(0, Host.Find("Board/Checkers").transform.childCount);
         Assert.False(Host.Find("btnBottomReplayBtn").renderer.enabled);
         Drop("4_0");
@@ -182,7 +182,7 @@ public class JobTests : Play
 
         Assert.Equal(FFIARGameMode.OnePlayer, FFIARGame.Instance.currPlayMode);
         Assert.Equal(FFIARDifficulty.Hard, FFIARGame.Instance.difficulty);
-        Wait(1);
+        Scenes.Wait(1);
         Assert.True(FFIARGame.Instance.isGameInProgress);
         Drop("4_0");
         Assert.Equal(2, Host.Find("Board/Checkers").transform.childCount);
@@ -212,7 +212,7 @@ public class JobTests : Play
     {
         Click("btnCredits");
         Assert.Equal("Credits", Host.sceneName);
-        Wait(3);
+        Scenes.Wait(3);
         int fireworks = new[] { "Blue", "Green", "Orange", "Red" }.Count(colour => Host.Find("CFXM_Firework_" + colour + "(Clone)") != null);
         Assert.True(fireworks > 0);
     }
@@ -237,7 +237,7 @@ public class JobTests : Play
     public void TheSoundButtonTurnsTheSoundOffAndOnAndSavesIt()
     {
         Click("btn2PlayerGame");
-        Wait(1);
+        Scenes.Wait(1);
         Click("btnLeftSoundBtn");
         Assert.Equal("soundOffBtn", Host.Find("btnLeftSoundBtn").renderer.sharedMaterial.name);
         Assert.Contains("SoundOn=1", Saved());
@@ -261,7 +261,7 @@ public class JobTests : Play
         Printed();
         Restart();
         Click("btn2PlayerGame");
-        Wait(1);
+        Scenes.Wait(1);
 
         Assert.DoesNotContain("audio", Printed());
         Assert.Equal("musicOffBtn", Host.Find("btnLeftMusicBtn").renderer.sharedMaterial.name);

@@ -38,14 +38,6 @@ public abstract class Play : IDisposable
         Scenes.Step();
     }
 
-    protected void Wait(float seconds)
-    {
-        for (int frame = 0; frame < Math.Round(seconds * Host.framesPerSecond); frame++)
-        {
-            Scenes.Step();
-        }
-    }
-
     protected void Click(string path)
     {
         Assert.True(Host.Click(path), "nothing to click at " + path);
@@ -61,7 +53,7 @@ public abstract class Play : IDisposable
         foreach (string touchArea in touchAreas)
         {
             Click("Board/TouchAreas/" + touchArea);
-            Wait(1);
+            Scenes.Wait(1);
         }
     }
 

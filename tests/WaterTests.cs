@@ -14,11 +14,11 @@ public class WaterTests : Play
     {
         Host.framesPerSecond = framesPerSecond;
         Restart();
-        Wait(1);
+        Scenes.Wait(1);
         Assert.Equal(shown, Host.IsActive(Host.Find("Water")));
 
         Click("btn2PlayerGame");
-        Wait(1);
+        Scenes.Wait(1);
         Assert.Equal("GameMode2Player", Host.sceneName);
         Assert.Equal(shown, Host.IsActive(Host.Find("Water")));
     }
