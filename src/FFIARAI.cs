@@ -175,8 +175,8 @@ public class FFIARAI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Copies the stack entry at depth into the next one and makes it current; the copy covers a
-    /// fixed 42 cells plus the scoreArray entries and scores of the one-player game's players (PC
+    /// Copies the stack entry at depth into the next one and makes it current; the copy covers the
+    /// totalSize cells plus the scoreArray entries and scores of the one-player game's players (PC
     /// and PlayerOne) and the menu demo's, winner and piece count. Each push needs a matching
     /// PopState.
     /// </summary>
@@ -193,7 +193,7 @@ public class FFIARAI : MonoBehaviour {
         
         FFIARGameState newstate = FFIARGame.Instance.statestack[FFIARGame.Instance.depth];
         
-        for(indexBoardLocations = 0; indexBoardLocations < 42; indexBoardLocations++)
+        for(indexBoardLocations = 0; indexBoardLocations < FFIARGame.Instance.totalSize; indexBoardLocations++)
         {
             newstate.board[indexBoardLocations] = save.board[indexBoardLocations];
         }

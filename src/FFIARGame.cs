@@ -10,6 +10,7 @@
  */
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class FFIARGame : MonoBehaviour
 {
@@ -169,9 +170,11 @@ public class FFIARGame : MonoBehaviour
     public FFIARAI AI;
 
     /// <summary>
-    /// A single pending slot for the drop effect: AddDropEffect fills it and ShowCheckerEffect
-    /// reads it.
+    /// Checkers waiting for their drop effect, oldest first, with their names: AddDropEffect
+    /// queues each one and ShowCheckerEffect takes the oldest into lastChecker and lastCheckerName.
     /// </summary>
+    private Queue<GameObject> pendingCheckers = new Queue<GameObject>();
+    private Queue<string> pendingCheckerNames = new Queue<string>();
     private int lastCheckerEffect;
     private GameObject lastChecker;
     private string lastCheckerName;
@@ -437,8 +440,8 @@ public class FFIARGame : MonoBehaviour
         }
         dropOrder = new int[boardSizeX];
         // Alternates around the centre: for width 7, k starts at 3 and moves by -1, +2, -3, +4,
-        // -5, +6, giving 3, 2, 4, 1, 5, 0, 6.
-        int k = (boardSizeX - 1) / 2;
+        // -5, +6, giving 3, 2, 4, 1, 5, 0, 6; for width 4 it gives 2, 1, 3, 0.
+        int k = boardSizeX / 2;
         for (int i = 1; i <= boardSizeX; i++)
         {
             dropOrder[i - 1] = k;
@@ -686,16 +689,18 @@ public class FFIARGame : MonoBehaviour
      * */
     public void AddDropEffect(int checkerEffect, GameObject checker, string checkerName)
     {
-        // Only one pending effect is stored. ShowCheckerEffect runs 1.25 s later and reads these
-        // fields as they are at that moment.
+        // Each checker waits in the queue, so checkers dropped less than 1.25 s apart each get
+        // their own effect. ShowCheckerEffect runs 1.25 s later for the oldest one.
         lastCheckerEffect = checkerEffect;
-        lastChecker = checker;
-        lastCheckerName = checkerName;
+        pendingCheckers.Enqueue(checker);
+        pendingCheckerNames.Enqueue(checkerName);
         Invoke("ShowCheckerEffect", 1.25f);
     }
 
     public void ShowCheckerEffect()
     {
+        lastChecker = pendingCheckers.Dequeue();
+        lastCheckerName = pendingCheckerNames.Dequeue();
         // Picks the effect from the prefab name before '(' and offsets it per type. Parenting the
         // effect to the checker makes it follow the piece; names that match no branch add nothing.
         string checkerType = lastCheckerName.Split('(')[0];
@@ -732,23 +737,28 @@ public class FFIARGame : MonoBehaviour
         // For each line through (x, y), the mover's entry doubles and the opponent's drops to 0,
         // since that opponent can no longer complete the line. Example: an open line holding two
         // of the mover's pieces goes from 4 to 8 and raises the mover's score by 4. A line the
-        // opponent has already zeroed stays 0 under doubling.
+        // opponent has already zeroed stays 0 under doubling. In modes where GetOtherPlayer gives
+        // NONE there is no opponent row to zero; a line still needs all its cells to win.
         int i = 0;
         int j;
         int score_diff_self = 0;
         int score_diff_opp = 0;
         int playerIndex = player.GetHashCode();
         int otherPlayerIndex = GetOtherPlayer(player).GetHashCode();
+        bool hasOpponent = otherPlayerIndex != (int)FFIARPlayers.NONE;
 
         // Visits each line id listed for cell (x, y) until the -1 marker.
         for (i = 0; map[x * boardSizeY + y][i] != -1; i++)
         {
             j = map[x * boardSizeY + y][i];
             score_diff_self += currentState.scoreArray[playerIndex][j];
-            score_diff_opp += currentState.scoreArray[otherPlayerIndex][j];
-
             currentState.scoreArray[playerIndex][j] <<= 1;
-            currentState.scoreArray[otherPlayerIndex][j] = 0;
+
+            if (hasOpponent)
+            {
+                score_diff_opp += currentState.scoreArray[otherPlayerIndex][j];
+                currentState.scoreArray[otherPlayerIndex][j] = 0;
+            }
 
             // Only the first completed line sets winner; later completions leave it as it is.
             if (currentState.scoreArray[playerIndex][j] == magic_win_number && currentState.winner == FFIARPlayers.NONE)
@@ -760,7 +770,10 @@ public class FFIARGame : MonoBehaviour
         // Adding the old values matches the doubling, and subtracting the opponent's old values
         // matches the zeroing.
         currentState.score[playerIndex] += score_diff_self;
-        currentState.score[otherPlayerIndex] -= score_diff_opp;
+        if (hasOpponent)
+        {
+            currentState.score[otherPlayerIndex] -= score_diff_opp;
+        }
     }
 
     public bool IsWinner(FFIARPlayers player)

@@ -64,19 +64,19 @@ public class FFIARGamePCvsPC : MonoBehaviour {
         string pc1Checker = string.Empty;
         string pc2Checker = string.Empty;
         //Determine the checkers to use for each player
-        float randomNumber1 = Mathf.Floor(Random.Range(0f,4.0f));
+        float randomNumber1 = Random.Range(0, 4);
         // Rerolls until the first player's pick differs from the previous game's; the second pick
         // must then differ from the first.
         do
         {
-            randomNumber1 = Mathf.Floor(Random.Range(0f, 4.0f));
+            randomNumber1 = Random.Range(0, 4);
         }
         while (randomNumber1 == LastPC1CheckerNumber);
         LastPC1CheckerNumber = randomNumber1;
         float randomNumber2 = -1;
         do
         {
-            randomNumber2 = Mathf.Floor(Random.Range(0f, 4.0f));
+            randomNumber2 = Random.Range(0, 4);
         }
         while (randomNumber1 == randomNumber2);
 

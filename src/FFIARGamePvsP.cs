@@ -8,6 +8,7 @@
  * match those cells, highlights them and, after delays, freezes their physics and spins them.
  */
 using UnityEngine;
+using System.Collections.Generic;
 
 public class FFIARGamePvsP : MonoBehaviour
 {
@@ -66,9 +67,11 @@ public class FFIARGamePvsP : MonoBehaviour
 	[System.NonSerialized]public GameObject[] effects;
 	private int lastCheckerEffect;
 	/// <summary>
-	/// Stored by AddDropEffect so that ShowCheckerEffect, which runs later through Invoke and takes
-	/// no arguments, knows which checker to decorate.
+	/// Queued by AddDropEffect, oldest first, so that ShowCheckerEffect, which runs later through
+	/// Invoke and takes no arguments, knows which checker to decorate.
 	/// </summary>
+	private Queue<GameObject> pendingCheckers = new Queue<GameObject>();
+	private Queue<string> pendingCheckerNames = new Queue<string>();
 	private GameObject lastChecker;
 	private string lastCheckerName;
 
@@ -354,16 +357,19 @@ public class FFIARGamePvsP : MonoBehaviour
 	
 	
 	/// <summary>
-	/// The effect appears 1.25 s after the drop, giving the checker time to land.
+	/// The effect appears 1.25 s after the drop, giving the checker time to land; checkers dropped
+	/// closer together each wait in the queue for their own.
 	/// </summary>
 	public void AddDropEffect(int checkerEffect, GameObject checker, string checkerName) {
 		lastCheckerEffect = checkerEffect;
-		lastChecker = checker;
-		lastCheckerName = checkerName;
+		pendingCheckers.Enqueue(checker);
+		pendingCheckerNames.Enqueue(checkerName);
 		Invoke("ShowCheckerEffect", 1.25f);
 	}
 	
 	public void ShowCheckerEffect() {
+		lastChecker = pendingCheckers.Dequeue();
+		lastCheckerName = pendingCheckerNames.Dequeue();
 		// Instantiated objects are named like "SpringChecker(Clone)", so the text before '(' is
 		// the prefab name. A name that matches none of the four branches adds no effect.
 		string checkerName = lastCheckerName.Split('(')[0];

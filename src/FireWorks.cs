@@ -28,9 +28,9 @@ public class FireWorks : MonoBehaviour {
 	private void LauchFireWork() {
 		float randomLocation = -1;
 		float randomColor = -1;
-		// Flooring the random floats turns them into array indices for location and colour.
-		randomLocation = Mathf.Floor(Random.Range(0.0f, fireWorkLocations.Length));
-		randomColor = Mathf.Floor(Random.Range(0.0f, fireWorks.Length));
+		// Whole random numbers below each array's length index the location and colour.
+		randomLocation = Random.Range(0, fireWorkLocations.Length);
+		randomColor = Random.Range(0, fireWorks.Length);
 		Instantiate(fireWorks[(int)randomColor],fireWorkLocations[(int)randomLocation].position, Quaternion.identity);
 	}
 }

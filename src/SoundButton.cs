@@ -43,7 +43,7 @@ public class SoundButton : MonoBehaviour
         {
             wasClicked = false;
             SoundEffect.isMute = !SoundEffect.isMute;
-            if (!SoundEffect.isMute)
+            if (SoundEffect.isMute)
             {
                 SoundEffect.Stop();
             }

@@ -20,8 +20,13 @@ public class RulesTests : Play
 
     static void NewOnePlayerGame()
     {
-        Game.currPlayMode = FFIARGameMode.OnePlayer;
-        Game.NewGame(7, 6, 4);
+        NewGame(FFIARGameMode.OnePlayer, 7);
+    }
+
+    static void NewGame(FFIARGameMode mode, int width)
+    {
+        Game.currPlayMode = mode;
+        Game.NewGame(width, 6, 4);
     }
 
     static void Drops(FFIARPlayers player, string columns)
@@ -49,6 +54,19 @@ public class RulesTests : Play
         Vector2[] positions;
         Assert.True(Game.GetWinningConnections(out positions));
         Assert.Equal(cells, string.Join(" ", positions.Select(cell => cell.x + "," + cell.y)));
+    }
+
+    [Fact]
+    public void WithoutAnOpponentOnlyAFullLineOfOnePlayerWins()
+    {
+        NewGame(FFIARGameMode.FourPlayers, 7);
+        Drops(FFIARPlayers.PlayerOne, "012");
+        Drops(FFIARPlayers.PlayerTwo, "3");
+        Drops(FFIARPlayers.PlayerOne, "4");
+        Assert.False(Game.IsWinner(FFIARPlayers.PlayerOne));
+        Drops(FFIARPlayers.PlayerOne, "000");
+
+        Assert.True(Game.IsWinner(FFIARPlayers.PlayerOne));
     }
 
     [Fact]
@@ -88,8 +106,7 @@ public class RulesTests : Play
     [Fact]
     public void TheComputerTakesAWinningDropInTheMenuDemo()
     {
-        Game.currPlayMode = FFIARGameMode.PCvsPC;
-        Game.NewGame(7, 6, 4);
+        NewGame(FFIARGameMode.PCvsPC, 7);
         Drops(FFIARPlayers.PCMainMenu1, "666");
         Drops(FFIARPlayers.PCMainMenu2, "010");
 
@@ -108,6 +125,19 @@ public class RulesTests : Play
         Assert.True(Game.AI.AutoMove(FFIARPlayers.PC, (int)FFIARDifficulty.Hard, 0, -1));
         Assert.Equal(3, Game.returnColumn);
         Assert.Equal((int)FFIARPlayers.PC, Game.currentState.board[3 * 6]);
+    }
+
+    [Theory]
+    [InlineData(5)]
+    [InlineData(8)]
+    public void TheComputerBlocksTheLastColumnOnBoardsOfOtherWidths(int width)
+    {
+        NewGame(FFIARGameMode.OnePlayer, width);
+        Drops(FFIARPlayers.PlayerOne, new string((char)('0' + width - 1), 3));
+        Drops(FFIARPlayers.PC, "00");
+
+        Assert.True(Game.AI.AutoMove(FFIARPlayers.PC, (int)FFIARDifficulty.Hard, 0, -1));
+        Assert.Equal(width - 1, Game.returnColumn);
     }
 
     [Theory]
