@@ -74,7 +74,7 @@ public class FFIARGame : MonoBehaviour
     [System.NonSerialized]
     public int depth;
     /// <summary>
-    /// Twenty preallocated states; NewGame fills every board with the empty value 7 but seeds
+    /// Twenty preallocated states; NewGame fills every board with the empty value NONE but seeds
     /// scores only in statestack[0], which becomes currentState.
     /// </summary>
     [System.NonSerialized]
@@ -309,12 +309,12 @@ public class FFIARGame : MonoBehaviour
         {
             statestack[i] = new FFIARGameState(totalSize);
 
-            //init to 7 which is empty value
+            //init to NONE which is empty value
             for (int j = 0; j < totalSize; j++)
             {
-                // 7 marks an empty cell for DropPiece and GetWinningConnections; player values
-                // index arrays of length 7, so they stay below 7.
-                statestack[i].board[j] = 7;
+                // NONE marks an empty cell for DropPiece and GetWinningConnections; player values
+                // index arrays of length 7, so they stay below it.
+                statestack[i].board[j] = (int)FFIARPlayers.NONE;
             }
 
             // One row per player enum value, each holding one counter per winning line.
@@ -662,7 +662,7 @@ public class FFIARGame : MonoBehaviour
         // full. The column must already be in range, which MakeMove checks.
         int j = 0;
 
-        while (currentState.board[column * boardSizeY + j] != 7) //7 means EMPTY
+        while (currentState.board[column * boardSizeY + j] != (int)FFIARPlayers.NONE) //NONE means EMPTY
         {
             j++;
             if (j >= boardSizeY)
@@ -994,10 +994,10 @@ public class FFIARGame : MonoBehaviour
         //Clear Stack
         for (int i = 0; i < 20; i++)
         {
-            //init to 7 which is empty value
+            //init to NONE which is empty value
             for (int j = 0; j < totalSize; j++)
             {
-                statestack[i].board[j] = 7;
+                statestack[i].board[j] = (int)FFIARPlayers.NONE;
             }
         }
         //reset current state to stack[0]
@@ -1182,8 +1182,8 @@ public class FFIARGame : MonoBehaviour
 }
 
 /// <summary>
-/// Holds one game position: a column-major board of player values with 7 for empty, the winner, the
-/// piece count, and per-player line values and scores indexed by player enum value.
+/// Holds one game position: a column-major board of player values with NONE for empty, the winner,
+/// the piece count, and per-player line values and scores indexed by player enum value.
 /// </summary>
 public class FFIARGameState
 {
@@ -1199,7 +1199,7 @@ public class FFIARGameState
 
     public FFIARGameState(int totalBoardSize)
     {
-        // Cells start at 0 here; NewGame overwrites them with 7.
+        // Cells start at 0 here; NewGame overwrites them with NONE.
         board = new int[totalBoardSize];
     }
 }

@@ -46,7 +46,7 @@ public class FFIARGamePvsP : MonoBehaviour
 	/// <summary>
 	/// First index is the board. The second is column * boardSizeY + row, so each column occupies
 	/// boardSizeY consecutive cells and row 0 is the first cell searched when dropping. A cell
-	/// holds (int)player, or 7 when empty.
+	/// holds (int)player, or (int)FFIARPlayers.NONE when empty.
 	/// </summary>
 	[System.NonSerialized]public int[,] boards;
 
@@ -206,10 +206,10 @@ public class FFIARGamePvsP : MonoBehaviour
 		totalSize = boardSizeX * boardSizeY;
 		boards = new int[numberOfBoards, totalSize];
 
-		//7 marks an empty slot
+		//NONE marks an empty slot
 		for(int i = 0; i < numberOfBoards; i++) {
 			for(int j = 0; j < totalSize; j++) {
-				boards[i, j] = 7;
+				boards[i, j] = (int)FFIARPlayers.NONE;
 			}
 		}
 
@@ -334,7 +334,7 @@ public class FFIARGamePvsP : MonoBehaviour
 		int row = 0;
 
 		do {
-			if(boards[board, column * boardSizeY + row] == 7) {
+			if(boards[board, column * boardSizeY + row] == (int)FFIARPlayers.NONE) {
 				break;
 			}
 			row++;
@@ -413,11 +413,11 @@ public class FFIARGamePvsP : MonoBehaviour
 			ShowWinningCheckers();		
 		}
 		
-		// Every cell goes back to the empty marker 7. numberOfPieces and winner are only reset by
+		// Every cell goes back to the empty marker NONE. numberOfPieces and winner are only reset by
 		// NewGame.
 		for(int i = 0; i < numberOfBoards; i++) {
 			for(int j = 0; j < totalSize; j++) {
-				boards[i, j] = 7;
+				boards[i, j] = (int)FFIARPlayers.NONE;
 			}
 		}
 		
