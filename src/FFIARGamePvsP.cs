@@ -264,13 +264,13 @@ public class FFIARGamePvsP : MonoBehaviour
 		// throws, the catch only logs it, and the remaining steps are skipped.
 		try{
 			//Get arrows
-			GameObject arrows = (GameObject)GameObject.Find("Board").transform.Find("Arrows").gameObject;
+			GameObject arrows = GameObject.Find("Board").transform.Find("Arrows").gameObject;
 			
 			//Get touchArea..used for spawn Transform
-			GameObject touchAreas = (GameObject)GameObject.Find("Board").transform.Find("TouchAreas").gameObject;
+			GameObject touchAreas = GameObject.Find("Board").transform.Find("TouchAreas").gameObject;
 		
-			GameObject arrow = (GameObject)arrows.transform.Find(selectedColumn.ToString() + "_" + boardNumber.ToString()).gameObject;
-			GameObject touch = (GameObject)touchAreas.transform.Find(selectedColumn.ToString() + "_" + boardNumber.ToString()).gameObject;			
+			GameObject arrow = arrows.transform.Find(selectedColumn.ToString() + "_" + boardNumber.ToString()).gameObject;
+			GameObject touch = touchAreas.transform.Find(selectedColumn.ToString() + "_" + boardNumber.ToString()).gameObject;			
 			Transform spawnTransform = touch.GetComponent<DropChecker>().spawnTransform;
 			SimpleRotation dropRotation = arrow.GetComponent<SimpleRotation>();
 				
@@ -427,13 +427,13 @@ public class FFIARGamePvsP : MonoBehaviour
 	
 	public void ShowWinningCheckers() {
 		//Play effect of winning pieces
-		GameObject checkers = (GameObject)GameObject.Find("Board").transform.Find("Checkers").gameObject;
+		GameObject checkers = GameObject.Find("Board").transform.Find("Checkers").gameObject;
 		int i = 0;
 		
 		// Every child of Board/Checkers must carry the name pattern set in AfterMove, because
 		// otherwise the split or the float.Parse fails.
 		for(int a = 0; a < checkers.transform.childCount; a++) {
-			GameObject checker = (GameObject)checkers.transform.GetChild(a).gameObject;
+			GameObject checker = checkers.transform.GetChild(a).gameObject;
 			
 			//Split the name on its separators so that coordinates
 			//with two digits are read as a whole
@@ -447,7 +447,7 @@ public class FFIARGamePvsP : MonoBehaviour
 				if(position.x == x && position.y == y && position.z == z) {
 					
 					//We have found the the winning piece so show the winning effect
-					GameObject winningEffect = (GameObject)checker.transform.Find("WinningPieceEffect").gameObject;
+					GameObject winningEffect = checker.transform.Find("WinningPieceEffect").gameObject;
 					winningEffect.SetActive(true);
 					
 					// Only the first four matches are kept for spinning. SpinCheckers also needs
@@ -479,10 +479,10 @@ public class FFIARGamePvsP : MonoBehaviour
 	
 	private void StartSpinningCheckers() {
 		//spin winning peices
-		GameObject checkers = (GameObject)GameObject.Find("Board").transform.Find("Checkers").gameObject;
+		GameObject checkers = GameObject.Find("Board").transform.Find("Checkers").gameObject;
 		
 		for(int a = 0; a < checkers.transform.childCount; a++) {
-			GameObject checker = (GameObject)checkers.transform.GetChild(a).gameObject;
+			GameObject checker = checkers.transform.GetChild(a).gameObject;
 			// Making every checker kinematic stops physics from acting on them while SpinCheckers
 			// rotates their transforms.
 			checker.rigidbody.Sleep();
@@ -838,13 +838,13 @@ public class FFIARGamePvsP : MonoBehaviour
 	 **/	
 	public void EnableReplay(bool enable) {
 		//Buttons game buttons on left before game end
-		GameObject leftMenu = (GameObject)GameObject.Find("btnLeftMainMenuReturn");
-		GameObject leftMusic = (GameObject)GameObject.Find("btnLeftMusicBtn");
-		GameObject leftSound = (GameObject)GameObject.Find("btnLeftSoundBtn");
+		GameObject leftMenu = GameObject.Find("btnLeftMainMenuReturn");
+		GameObject leftMusic = GameObject.Find("btnLeftMusicBtn");
+		GameObject leftSound = GameObject.Find("btnLeftSoundBtn");
 		
 		//Buttons unhidden when game is over
-		GameObject bottomRetry = (GameObject)GameObject.Find("btnBottomReplayBtn");
-		GameObject bottomMenu = (GameObject)GameObject.Find("btnBottomMainMenuReturn");
+		GameObject bottomRetry = GameObject.Find("btnBottomReplayBtn");
+		GameObject bottomMenu = GameObject.Find("btnBottomMainMenuReturn");
 	
 		// Acts only if all five buttons exist. Passing true hides the side buttons and shows the
 		// replay and menu buttons, and passing false does the reverse. Each button's renderer and

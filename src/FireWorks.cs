@@ -26,11 +26,9 @@ public class FireWorks : MonoBehaviour {
 	}
 	
 	private void LauchFireWork() {
-		float randomLocation = -1;
-		float randomColor = -1;
 		// Whole random numbers below each array's length index the location and colour.
-		randomLocation = Random.Range(0, fireWorkLocations.Length);
-		randomColor = Random.Range(0, fireWorks.Length);
-		Instantiate(fireWorks[(int)randomColor],fireWorkLocations[(int)randomLocation].position, Quaternion.identity);
+		int randomLocation = Random.Range(0, fireWorkLocations.Length);
+		int randomColor = Random.Range(0, fireWorks.Length);
+		Instantiate(fireWorks[randomColor],fireWorkLocations[randomLocation].position, Quaternion.identity);
 	}
 }
