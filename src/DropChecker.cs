@@ -49,7 +49,7 @@ public class DropChecker : MonoBehaviour
 					FFIARGame.Instance.EnableReplay (true);
 					SoundEffect.Play(Sound.VICTORY);
 
-					GameObject board = GameObject.Find("Board").transform.Find("Arrows").gameObject;
+					GameObject arrows = GameObject.Find("Board").transform.Find("Arrows").gameObject;
 					for(int indexPointerX = 0; indexPointerX < FFIARGame.Instance.boardSizeX; indexPointerX++)
 					{
 						if(indexPointerX == columnNumber)
@@ -58,7 +58,7 @@ public class DropChecker : MonoBehaviour
 						}
 						// Arrow objects are named "column_board"; the single-board game always
 						// uses board 0, e.g. "3_0".
-						GameObject pointer = board.transform.Find(indexPointerX.ToString() + "_0").gameObject;
+						GameObject pointer = arrows.transform.Find(indexPointerX.ToString() + "_0").gameObject;
 						pointer.renderer.enabled = false;
 					}
 				}
@@ -92,7 +92,7 @@ public class DropChecker : MonoBehaviour
 					FFIARGamePvsP.Instance.EndGame(true);
 					FFIARGamePvsP.Instance.EnableReplay (true);
 
-					GameObject board = GameObject.Find("Board").transform.Find("Arrows").gameObject;
+					GameObject arrows = GameObject.Find("Board").transform.Find("Arrows").gameObject;
 					for(int boardNo = 0; boardNo < FFIARGamePvsP.Instance.numberOfBoards; boardNo++)
 					{
 						for(int indexPointerX = 0; indexPointerX < FFIARGamePvsP.Instance.boardSizeX; indexPointerX++)
@@ -101,7 +101,7 @@ public class DropChecker : MonoBehaviour
 							{
 								continue;
 							}
-							GameObject pointer = board.transform.Find(indexPointerX.ToString() + "_" + boardNo.ToString()).gameObject;
+							GameObject pointer = arrows.transform.Find(indexPointerX.ToString() + "_" + boardNo.ToString()).gameObject;
 							pointer.renderer.enabled = false;
 						}
 					}

@@ -505,14 +505,14 @@ public class FFIARGame : MonoBehaviour
             return false;
         }
 
-        int _row = DropPiece(player, column, true);
+        int droppedRow = DropPiece(player, column, true);
 
-        if (row >= 0 && _row >= 0)
+        if (row >= 0 && droppedRow >= 0)
         {
-            row = _row;
+            row = droppedRow;
         }
 
-        return (_row >= 0);
+        return (droppedRow >= 0);
     }
 
     public void MakeAIMove(FFIARPlayers player)
@@ -804,11 +804,10 @@ public class FFIARGame : MonoBehaviour
         // ClearStackAndMap empties the board; returns false when no run is found.
         bool found = false;
         positions = new Vector2[numberOfPiecesToConnect];
-        // This is the row count, which is the stride between columns. In the first pass h walks
-        // columns and p walks rows, so it checks runs stacked within one column.
-        int boardX = boardSizeY; //Width
+        // In the first pass h walks columns and p walks rows, so it checks runs stacked within one
+        // column.
 
-        //generate horizontal lines
+        //generate vertical lines
         for (int h = 0; h < boardSizeX; h++)
         {
 
@@ -821,7 +820,7 @@ public class FFIARGame : MonoBehaviour
                 // run.
                 for (int c = 0; c < numberOfPiecesToConnect; c++)
                 {
-                    if (currentState.board[h * boardX + p + c] == currentState.winner.GetHashCode())
+                    if (currentState.board[h * boardSizeY + p + c] == currentState.winner.GetHashCode())
                     {
                         count++;
                     }
@@ -852,7 +851,7 @@ public class FFIARGame : MonoBehaviour
 
         if (!found)
         {
-            // generate vertical lines
+            // generate horizontal lines
             for (int p = 0; p < boardSizeY; p++)
             {
                 // In this pass p is a row and h + c steps across columns, so runs lie along one
@@ -863,7 +862,7 @@ public class FFIARGame : MonoBehaviour
                     int count = 0;
                     for (int c = 0; c < numberOfPiecesToConnect; c++)
                     {
-                        if (currentState.board[(h + c) * boardX + p] == currentState.winner.GetHashCode())
+                        if (currentState.board[(h + c) * boardSizeY + p] == currentState.winner.GetHashCode())
                         {
                             count++;
                         }
@@ -902,7 +901,7 @@ public class FFIARGame : MonoBehaviour
                     for (int c = 0; c < numberOfPiecesToConnect; c++)
                     {
                         // Column and row both rise with c.
-                        if (currentState.board[(h + c) * boardX + p + c] == currentState.winner.GetHashCode())
+                        if (currentState.board[(h + c) * boardSizeY + p + c] == currentState.winner.GetHashCode())
                         {
                             count++;
                         }
@@ -942,7 +941,7 @@ public class FFIARGame : MonoBehaviour
                     int count = 0;
                     for (int c = 0; c < numberOfPiecesToConnect; c++)
                     {
-                        if (currentState.board[(h + c) * boardX + (p - c)] == currentState.winner.GetHashCode())
+                        if (currentState.board[(h + c) * boardSizeY + (p - c)] == currentState.winner.GetHashCode())
                         {
                             count++;
                         }
@@ -1040,7 +1039,7 @@ public class FFIARGame : MonoBehaviour
         // found.
         GameObject checkersparent = GameObject.Find("Board").transform.Find("Checkers").gameObject;
 
-        Vector2[] winningCoordinates = new Vector2[numberOfPiecesToConnect];
+        Vector2[] winningCoordinates;
         int currentChecker = 0;
         if (GetWinningConnections(out winningCoordinates))
         {

@@ -478,7 +478,7 @@ public class FFIARGamePvsP : MonoBehaviour
 	}
 	
 	private void StartSpinningCheckers() {
-		//spin winning peices
+		//spin winning pieces
 		GameObject checkers = GameObject.Find("Board").transform.Find("Checkers").gameObject;
 		
 		for(int a = 0; a < checkers.transform.childCount; a++) {
@@ -552,7 +552,7 @@ public class FFIARGamePvsP : MonoBehaviour
 		// A fresh array, so cells left over from an earlier call never carry into this one.
 		positions = new Vector3[numberOfPiecesToConnect];
 		
-		//Horizontal
+		//Vertical
 		for(int a = 0; a < numberOfBoards; a++) {	
 
 			// This pass walks up each column on a single board, cells i * boardSizeY + j to + j +

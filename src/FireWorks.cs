@@ -22,10 +22,10 @@ public class FireWorks : MonoBehaviour {
 	public void ActivateFireWorks() {
 		// Starts at once and repeats every timeBetweenFireWorks seconds. No stop is called in this
 		// class.
-		InvokeRepeating("LauchFireWork", 0.0f, timeBetweenFireWorks);
+		InvokeRepeating("LaunchFireWork", 0.0f, timeBetweenFireWorks);
 	}
 	
-	private void LauchFireWork() {
+	private void LaunchFireWork() {
 		// Whole random numbers below each array's length index the location and colour.
 		int randomLocation = Random.Range(0, fireWorkLocations.Length);
 		int randomColor = Random.Range(0, fireWorks.Length);

@@ -17,13 +17,13 @@ public class ModeSelection : MonoBehaviour {
 		// clicks.
 		if (mode == FFIARGameMode.FourPlayers && GamePlay.version == Version.ffLite)
 		{
-			GameObject _4BoardBtn = GameObject.Find("btn3PlayerGame");
-			GameObject _3BoardBtn = GameObject.Find("btn2PlayerGame");
-			if (_4BoardBtn != null && _3BoardBtn != null)
+			GameObject btn3PlayerGame = GameObject.Find("btn3PlayerGame");
+			GameObject btn2PlayerGame = GameObject.Find("btn2PlayerGame");
+			if (btn3PlayerGame != null && btn2PlayerGame != null)
 			{
 				Vector3 pos = new Vector3(0.18f, 0.0f, 0.0f);
-				_4BoardBtn.transform.position += pos;
-				_3BoardBtn.transform.position += pos;
+				btn3PlayerGame.transform.position += pos;
+				btn2PlayerGame.transform.position += pos;
 			}
 			//the UI is done for lite, there is no longer a four player button.
 			//so don't init it.

@@ -103,10 +103,9 @@ public class RotatingBoard : MonoBehaviour
                 else
                 {
                     float speedOfObject = FFIARGamePvsP.Instance.currPlayMode == FFIARGameMode.ThreePlayers ? 12.0f : 13.5f;
-                    Transform currTransform = arrow;
-                    currTransform.eulerAngles = touchArea.gameObject.GetComponent<DropChecker>().staticEulerAngles;
-                    currTransform.Rotate(rotateFactor * speedOfObject, 0, 0, Space.Self);
-                    touchArea.gameObject.GetComponent<DropChecker>().staticEulerAngles = currTransform.rotation.eulerAngles; 
+                    arrow.eulerAngles = touchArea.gameObject.GetComponent<DropChecker>().staticEulerAngles;
+                    arrow.Rotate(rotateFactor * speedOfObject, 0, 0, Space.Self);
+                    touchArea.gameObject.GetComponent<DropChecker>().staticEulerAngles = arrow.rotation.eulerAngles; 
                 }
             }
         }
