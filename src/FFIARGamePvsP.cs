@@ -413,8 +413,8 @@ public class FFIARGamePvsP : MonoBehaviour
 			ShowWinningCheckers();		
 		}
 		
-		// Every cell goes back to the empty marker NONE. numberOfPieces and winner are only reset by
-		// NewGame.
+		// Every cell goes back to the empty marker NONE. numberOfPieces and winner are only reset
+		// by NewGame.
 		for(int i = 0; i < numberOfBoards; i++) {
 			for(int j = 0; j < totalSize; j++) {
 				boards[i, j] = (int)FFIARPlayers.NONE;
